@@ -6,7 +6,6 @@ namespace Jalvovan.Print.Data
     using System.Data.SqlClient;
 
     using Adapdev;
-    using Adapdev.Sql;
     using System.Configuration;
     using Microsoft.Win32;
 

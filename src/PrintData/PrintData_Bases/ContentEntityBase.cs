@@ -3,9 +3,7 @@ using System.Xml.Serialization;
 
 
 using Adapdev;
-using Adapdev.Data;
 using Adapdev.Text;
-using Adapdev.Validation;
 namespace Jalvovan.Print.Data
 {
 	///

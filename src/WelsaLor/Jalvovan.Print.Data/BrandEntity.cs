@@ -1,6 +1,5 @@
 #region
 
-using Adapdev.Data;
 using System;
 
 #endregion
