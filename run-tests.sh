@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Installs what is missing (run as root on a fresh machine), builds everything and runs the tests under Mono.
+# Installs what is missing (run as root on a fresh machine), builds everything, starts the SQL Server stand-in
+# and Xvfb, runs the tests under Mono, and stops what it started.
 set -eu
 cd "$(dirname "$0")"
 
@@ -13,11 +14,20 @@ fi
 
 dotnet build EFDataProvider.slnx -nologo -v q
 
+data=$(mktemp -d)
+stubs/SqlServer/start.sh "$data" > "$data/stand-in.log" 2>&1 &
+standin=$!
 display=:$((90 + RANDOM % 100))
 Xvfb "$display" -nolisten tcp >/dev/null 2>&1 &
 xvfb=$!
-trap 'kill $xvfb' EXIT
+trap 'kill $standin $xvfb' EXIT
+for i in $(seq 300); do
+  grep -q listening "$data/stand-in.log" && break
+  kill -0 $standin 2>/dev/null || { cat "$data/stand-in.log"; exit 1; }
+  sleep 0.2
+done
 
-cd tests/bin/Debug/net48
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
-DISPLAY=$display mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" EFDataProvider.Tests.dll
+cd tests/bin/Debug/net48
+DISPLAY=$display NTLM_USER_FILE=/etc/ssl/dbserver.example/ntlm-users \
+  mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" EFDataProvider.Tests.dll

@@ -5,10 +5,12 @@ namespace EFDataProvider.Tests
     using System.Threading;
     using System.Threading.Tasks;
     using System.Windows.Forms;
+    using EFDataProvider.Service;
     using Xunit;
 
     // GetLogin keeps the first login for the life of the process, so the run signs in once, the
-    // way a caller does: the first dialog is cancelled, the second is answered.
+    // way a caller does: the first dialog is cancelled, the second is answered. Then the database
+    // that the stand-in lacks is made, as the program does after signing in.
     public class SignedIn
     {
         public const string User = "welsalor";
@@ -18,11 +20,20 @@ namespace EFDataProvider.Tests
         {
             CancelError = Record.Exception(() => Answer(null));
             ConnectionString = Answer(User);
+
+            var service = new SqlServerService();
+            DatabaseExistedBefore = service.CheckSQLDatabaseExists();
+            service.CreateNewDatabase();
+            DatabaseExistsAfter = service.CheckSQLDatabaseExists();
         }
 
         public Exception CancelError { get; private set; }
 
         public string ConnectionString { get; private set; }
+
+        public bool DatabaseExistedBefore { get; private set; }
+
+        public bool DatabaseExistsAfter { get; private set; }
 
         private static string Answer(string user)
         {

@@ -32,7 +32,7 @@ namespace EFDataProvider.Service
         public void CreateNewDatabase()
         {
             string filename = "CreateWelsaLorDatabase.sql";
-            string path = string.Format("Scripts\\{0}", filename);
+            string path = Path.Combine("Scripts", filename);
             FileInfo file = new FileInfo(path);
 
             if (file.Exists)
