@@ -7,6 +7,7 @@ cd "$(dirname "$0")"
 missing=""
 command -v mono >/dev/null || missing="$missing mono-complete"
 command -v Xvfb >/dev/null || missing="$missing xvfb"
+dpkg -s gss-ntlmssp >/dev/null 2>&1 || missing="$missing gss-ntlmssp"
 if [ -n "$missing" ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $missing >/dev/null
@@ -20,9 +21,9 @@ standin=$!
 display=:$((90 + RANDOM % 100))
 Xvfb "$display" -nolisten tcp >/dev/null 2>&1 &
 xvfb=$!
-trap 'kill $standin $xvfb' EXIT
+trap 'kill $standin $xvfb; rm -rf "$data"' EXIT
 for i in $(seq 300); do
-  grep -q listening "$data/stand-in.log" && break
+  grep -q listening "$data/stand-in.log" && [ -e "/tmp/.X11-unix/X${display#:}" ] && break
   kill -0 $standin 2>/dev/null || { cat "$data/stand-in.log"; exit 1; }
   sleep 0.2
 done
