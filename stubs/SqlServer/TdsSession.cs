@@ -17,11 +17,11 @@ namespace SqlServerStandIn
     public class TdsSession
     {
         // packet types
-        private const byte SqlBatch = 0x01, Rpc = 0x03, Attention = 0x06, TransactionManager = 0x0E, Login7 = 0x10, PreLogin = 0x12;
+        private const byte SqlBatch = 0x01, Rpc = 0x03, TransactionManager = 0x0E, Login7 = 0x10, PreLogin = 0x12;
 
         // tokens and DONE status bits
         private const byte Done = 0xFD, DoneProc = 0xFE, DoneInProc = 0xFF;
-        private const ushort More = 0x01, Failed = 0x02, Counted = 0x10, Attended = 0x20;
+        private const ushort More = 0x01, Failed = 0x02, Counted = 0x10;
         private const byte IntN = 0x26, BitN = 0x68, NVarChar = 0xE7;
 
         private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
@@ -61,10 +61,7 @@ namespace SqlServerStandIn
                 while ((message = Read(out type)) != null)
                 {
                     var reader = new BinaryReader(new MemoryStream(message), Encoding.Unicode);
-                    if (type != Attention)
-                    {
-                        reader.ReadBytes(reader.ReadInt32() - 4); // ALL_HEADERS
-                    }
+                    reader.ReadBytes(reader.ReadInt32() - 4); // ALL_HEADERS
                     if (type == SqlBatch)
                     {
                         Execute(new string(reader.ReadChars((message.Length - (int)reader.BaseStream.Position) / 2)), null, false);
@@ -76,10 +73,6 @@ namespace SqlServerStandIn
                     else if (type == TransactionManager)
                     {
                         ManageTransaction(reader.ReadUInt16());
-                    }
-                    else if (type == Attention)
-                    {
-                        Write(new Reply().Done(Done, Attended, 0));
                     }
                 }
             }
@@ -233,10 +226,6 @@ namespace SqlServerStandIn
                     }
                     else if (use.Success)
                     {
-                        if (!databases.Exists(use.Groups[1].Value))
-                        {
-                            throw new ServerError(911, string.Format("Database '{0}' does not exist. Make sure that the name is entered correctly.", use.Groups[1].Value));
-                        }
                         connection.Dispose();
                         connection = databases.Open(use.Groups[1].Value);
                         reply.EnvChange(1, Reply.BVarChar(use.Groups[1].Value), Reply.BVarChar(database));
