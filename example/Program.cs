@@ -5,8 +5,8 @@ namespace Example
     using EFDataProvider.Service;
     using Jalvovan.Print.Data;
 
-    // Signs in, makes the database when it is missing, saves the brand named on the command line
-    // and prints every brand.
+    // Signs in, makes the database when it is missing, saves the brand named on the command line,
+    // if one is, and prints every brand.
     public static class Program
     {
         [STAThread]
@@ -20,7 +20,11 @@ namespace Example
             }
 
             var brands = new BrandDAO();
-            brands.Save(new BrandEntity { BrandName = args[0] });
+            if (args.Length > 0)
+            {
+                brands.Save(new BrandEntity { BrandName = args[0] });
+            }
+
             foreach (var brand in brands.SelectAll())
             {
                 Console.WriteLine(brand);
