@@ -8,10 +8,6 @@ namespace EFDataProvider.Tests
     [Collection("Database")]
     public class ExampleTests
     {
-        public ExampleTests(SignedIn signedIn)
-        {
-        }
-
         [Fact]
         public void ExampleWithoutABrandPrintsTheBrands()
         {
