@@ -15,10 +15,10 @@ namespace EFDataProvider.Tests
             try
             {
                 Registry.CurrentUser.DeleteSubKeyTree(Key, false);
-                DbConstants.IsDeployingComputerCraftChanges = true;
+                DbConstants.IsDeployingSqlServerChanges = true;
                 Assert.Equal("Data Source=tcp:dbserver.example,1433;Initial Catalog=WelsaLorAUS", DbConstants.ConnectionString);
 
-                DbConstants.IsDeployingComputerCraftChanges = false;
+                DbConstants.IsDeployingSqlServerChanges = false;
                 string provider = IntPtr.Size == 4 ? "Microsoft.Jet.OLEDB.4.0" : "Microsoft.ACE.OLEDB.12.0";
                 Assert.Equal("Provider=" + provider + "; Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "WelsaLor.mdb; User ID=; Password=;",
                     DbConstants.ConnectionString);
@@ -39,7 +39,7 @@ namespace EFDataProvider.Tests
             }
             finally
             {
-                DbConstants.IsDeployingComputerCraftChanges = true;
+                DbConstants.IsDeployingSqlServerChanges = true;
                 Registry.CurrentUser.DeleteSubKeyTree(Key, false);
             }
         }

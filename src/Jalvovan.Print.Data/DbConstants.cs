@@ -32,7 +32,7 @@ namespace Jalvovan.Print.Data
                 if (mKey != null && mKey.GetValue(DbConstants.KEY_VERSION).ToString().Equals(VERSION_EVALUATION)
                         && mKey.GetValue(DbConstants.SYSTEM_TYPE).ToString().Equals(SYSTEM_NETWORK))
                 {
-                    if (IsDeployingComputerCraftChanges)
+                    if (IsDeployingSqlServerChanges)
                     {
                         return ConfigurationManager.AppSettings["sqlConnectionString"];
                     }
@@ -49,7 +49,7 @@ namespace Jalvovan.Print.Data
                 }
                 else
                 {
-                    if (IsDeployingComputerCraftChanges)
+                    if (IsDeployingSqlServerChanges)
                     {
                         return ConfigurationManager.AppSettings["sqlConnectionString"];
                     }
@@ -66,7 +66,7 @@ namespace Jalvovan.Print.Data
         }
 
         public static string Username = "";
-        public static bool IsDeployingComputerCraftChanges = true;
+        public static bool IsDeployingSqlServerChanges = true;
 
 
     }
