@@ -238,7 +238,7 @@ namespace Jalvovan.Print.Data
 						});
 				}
 
-				DataSet dataSet = new DataSet("WelsaLor");
+				DataSet dataSet = new DataSet(DbConstants.DATABASE_NAME);
 				dataSet.Tables.Add(table);
 				return dataSet;
 			}
