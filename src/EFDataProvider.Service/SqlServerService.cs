@@ -54,8 +54,7 @@ namespace EFDataProvider.Service
                                 if (line == "GO")
                                 {
                                     //end part
-                                    string query_builder = builder.ToString();
-                                    server.ConnectionContext.ExecuteNonQuery(query_builder);
+                                    server.ConnectionContext.ExecuteNonQuery(builder.ToString());
 
                                     builder = new StringBuilder();
 
